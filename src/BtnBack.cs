@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class BtnBack : MonoBehaviour
+{
+	public string LevelName;
+	public virtual void Start()
+	{
+	}
+	public virtual void Update()
+	{
+		if (Input.GetKey(KeyCode.Escape))
+		{
+			LeaveLevel();
+		}
+	}
+	/// <summary>
+	/// Escape held in Update and a click both end up here, so both leave the same way.
+	/// </summary>
+	public virtual void OnClick()
+	{
+		LeaveLevel();
+	}
+	public virtual void LeaveLevel()
+	{
+		// LevelName is set in the inspector and must name a scene in the build.
+		Application.LoadLevel(LevelName);
+	}
+	public virtual void Main()
+	{
+	}
+}
