@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts each test from fresh state, as a new install, and plays through the start's
+/// commands.</summary>
+static class Play
+{
+	public static StringWriter Out;
+	static string mFolder;
+	static Dictionary<FieldInfo, object> mInitial;
+
+	/// <summary>Statics go back to their first values: collections and objects new, arrays copied.</summary>
+	static object Copy(object v) => v is Array a ? a.Clone() : v is null || v is string || v.GetType().IsValueType ? v : Activator.CreateInstance(v.GetType());
+
+	public static void Fresh()
+	{
+		mInitial ??= new[] { typeof(GlobalVars), typeof(GameObject), typeof(Scenes) }
+			.SelectMany(a => a.Assembly.GetTypes()).Where(t => !t.Name.StartsWith("<") && !t.IsGenericTypeDefinition)
+			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => Copy(f.GetValue(null)));
+		foreach (var f in mInitial) f.Key.SetValue(null, Copy(f.Value));
+		if (mFolder != null) Directory.Delete(mFolder, true);
+		EasySave.folder = mFolder = Directory.CreateTempSubdirectory("eggs").FullName;
+		Console.SetOut(Out = new StringWriter());
+		Program.Start();
+	}
+
+	public static void Do(params string[] commands)
+	{
+		foreach (var c in commands) Program.Command(c);
+	}
+
+	public static GameObject Find(string name) => GameObject.Find(name);
+
+	public static T Get<T>(string name) where T : Component => (T)GameObject.Find(name).GetComponent(typeof(T));
+}
