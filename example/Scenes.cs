@@ -29,10 +29,10 @@ public static class Scenes
 		return s;
 	}
 
-	static Animation Anim(GameObject g, params string[] clips)
+	static Animation Anim(GameObject g, float length, params string[] clips)
 	{
 		var a = g.AddComponent<Animation>();
-		foreach (var c in clips) a.AddClip(new AnimationClip { length = c == "idle" || c == "walk" || c == "run" ? 1 : 3 }, c);
+		foreach (var c in clips) a.AddClip(new AnimationClip { length = length }, c);
 		return a;
 	}
 
@@ -60,7 +60,7 @@ public static class Scenes
 		lCamera.tag = "MainCamera";
 		var lShow = lCamera.AddComponent<MenuShowingPanel>();
 		lShow.vCamera = lCamera.AddComponent<Camera>();
-		Anim(lCamera, "Menu1Anim").Play("Menu1Anim");
+		Anim(lCamera, 2, "Menu1Anim").Play("Menu1Anim");
 		var lMusic = Make("Music");
 		Sound(lMusic, "menu music", 600).Play();
 		lMusic.AddComponent<SetMusicVolume>();
@@ -70,12 +70,12 @@ public static class Scenes
 		// Panel 1: the main menu.
 		var lPanel1 = lShow.vPanelMenu1 = Make("Panel1");
 		var lDragon = Make("Dragon", lPanel1, 1, -0.75f);
-		Anim(lDragon, "fireBreath", "aerialattack", "idle");
+		Anim(lDragon, 3, "fireBreath", "aerialattack", "idle");
 		var lDragonScript = lDragon.AddComponent<Menu1Dragon>();
 		lDragonScript.vDragonFire = Make("DragonFire", lPanel1, 0, -0.75f);
 		lDragonScript.vGnomeLeft = Make("Gnome", lPanel1, -2, -0.85f);
 		lDragonScript.vGoblinLeft = Make("GoblinLeft", lPanel1, -2.5f, -0.85f);
-		Anim(lDragonScript.vGoblinLeft, "idle", "run");
+		Anim(lDragonScript.vGoblinLeft, 1, "idle", "run");
 		lDragonScript.vEgg1 = Make("DragonEgg", lPanel1, -0.2f, -0.85f);
 		lDragonScript.audioClip = Clip("dragon roar", 2);
 		Button(lPanel1, "Play", GameStatus.Menu2A);
@@ -99,7 +99,7 @@ public static class Scenes
 		}
 		var lGoblin = Make("Goblin", lPanel2, -2.5f, -1, -1);
 		lGoblin.transform.eulerAngles = new Vector3(0, 90, 0);
-		Anim(lGoblin, "walk", "idle").Play("walk");
+		Anim(lGoblin, 1, "walk", "idle").Play("walk");
 		lGoblin.animation.wrapMode = WrapMode.Loop;
 		var lGoblinScript = lGoblin.AddComponent<Menu2AGoblin>();
 		lGoblinScript.vSpeed = 0.5f;

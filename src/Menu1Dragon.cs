@@ -48,7 +48,7 @@ public class Menu1Dragon : MonoBehaviour
 		if (isAlreadyPlaying) return;
 		isAlreadyPlaying = true;
 		// The integer Random.Range excludes its upper bound.
-		zzAnim = Random.Range(1,2);
+		zzAnim = Random.Range(1,4);
 		this.InitAnim();
 	}	
 

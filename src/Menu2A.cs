@@ -43,8 +43,8 @@ public class Menu2A : MonoBehaviour
 		int eggPrevTotal = 0;
 		
 		locker.SetActiveRecursively(false);
-		// Sums every sub-level except the last, against a fixed displayed maximum of 18.
-		for (i=0; i<GlobalVars.MaxNbrfSubLevel-1; i++)
+		// Sums every sub-level, against a fixed displayed maximum of 18.
+		for (i=0; i<GlobalVars.MaxNbrfSubLevel; i++)
 		   	eggTotal += GlobalVars.Eggs[levelNbr, i];
 		   
 		lblEggsFound.text = eggTotal  + "/18";
@@ -66,7 +66,7 @@ public class Menu2A : MonoBehaviour
                 buyfull.SetActiveRecursively(false);
 				
 				//Look how many eggs you got in the previous level
-				for (i=0; i<GlobalVars.MaxNbrfSubLevel-1; i++)
+				for (i=0; i<GlobalVars.MaxNbrfSubLevel; i++)
 		   			eggPrevTotal += GlobalVars.Eggs[levelNbr - 1, i];
 				//Lock new level views if eggs previous level  < eggs needed
                 if (eggPrevTotal < GlobalVars.EggsPrevLevelNeeded && !GlobalVars.IsDebug)

@@ -24,8 +24,8 @@ public class MenuTotEggs : MonoBehaviour {
 		// The grand total sums over both levels and sub-levels; otherwise only the sub-levels of
 		// CurrentLevel are added.
 		if (this.IsGrandTotal) {
-			for(int i=0; i<GlobalVars.MaxNbrOfLevel-1; i++) {
-				for(int j=0;j<GlobalVars.MaxNbrfSubLevel-1;j++) {
+			for(int i=0; i<GlobalVars.MaxNbrOfLevel; i++) {
+				for(int j=0;j<GlobalVars.MaxNbrfSubLevel;j++) {
 					totEggs+= GlobalVars.Eggs[i,j];
 				}
 			} 
@@ -33,7 +33,7 @@ public class MenuTotEggs : MonoBehaviour {
 			this.lblTotEgssFound.text = totEggs.ToString() + "/90";
 			
 		} else {	
-			for(int j=0;j<GlobalVars.MaxNbrfSubLevel-1;j++) {
+			for(int j=0;j<GlobalVars.MaxNbrfSubLevel;j++) {
 				totEggs+= GlobalVars.Eggs[GlobalVars.CurrentLevel,j];
 			}			
 			this.lblTotEgssFound.text = totEggs.ToString() + "/18";
