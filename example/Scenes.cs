@@ -65,7 +65,7 @@ public static class Scenes
 		Sound(lMusic, "menu music", 600).Play();
 		lMusic.AddComponent<SetMusicVolume>();
 		var lLight = Make("DirLight");
-		lLight.AddComponent<Light>();
+		lLight.AddComponent<Light>().intensity = 0.3f;
 
 		// Panel 1: the main menu.
 		var lPanel1 = lShow.vPanelMenu1 = Make("Panel1");

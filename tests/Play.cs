@@ -39,4 +39,17 @@ static class Play
 	public static GameObject Find(string name) => GameObject.Find(name);
 
 	public static T Get<T>(string name) where T : Component => (T)GameObject.Find(name).GetComponent(typeof(T));
+
+	/// <summary>The play panel, after the camera's opening.</summary>
+	public static void PlayPanel() => Do("wait 2.1", "click Play", "wait 0.1");
+
+	/// <summary>Level 1, sub-level sub, in trial, from the menu.</summary>
+	public static InGameGenLab Level(int sub = 0)
+	{
+		Fresh();
+		Do("wait 2.1", "click Play", "click Level1", "click SubLevel" + (sub + 1), "wait 0.1");
+		return Get<InGameGenLab>("Plane");
+	}
+
+	public static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 }

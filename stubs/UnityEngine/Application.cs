@@ -72,7 +72,8 @@ namespace UnityEngine
 				if (g.active)
 					foreach (var c in g.components.ToArray()) c.Tick(Time.deltaTime);
 			GUI.drawing = new List<string>();
-			foreach (var b in Behaviours()) Messages.Send(b, "OnGUI");
+			foreach (var b in Behaviours())
+				if (b.started) Messages.Send(b, "OnGUI");
 			GUI.drawn = GUI.drawing;
 			GUI.pressed = null;
 			Input.touches.Clear();
