@@ -164,6 +164,7 @@ public static class Scenes
 		lMove.kFlighCamera = lFly;
 		lMove.kFirstPerson = lPlayer;
 		lMove.kDestArrow = Make("DestArrow");
+		lMove.kDestArrow.active = false;
 		lLab.MapFlag = Make("MapFlag", null, 0, 11.5f);
 		lLab.MapMe = Make("MapMe", null, 0, 11.5f);
 		lLab.MapSol = Make("MapSol");
