@@ -64,8 +64,11 @@ public class LevelTests
 			lab.compute();
 			var m = GlobalVars.Maze;
 			Assert.Equal(size * size, Reached(m, 0, 0).Count);
+			lab.init_cells();
+			lab.finish_maze();
+			m = GlobalVars.Maze;
 			int r = size - 2;
-			Assert.Equal(0, m[r, r] & 6 | m[r, r + 1] & 12 | m[r + 1, r] & 3 | m[r + 1, r + 1] & 9);
+			Assert.Equal((9, 3, 12, 6), (m[r, r], m[r, r + 1], m[r + 1, r], m[r + 1, r + 1]));
 		}
 	}
 

@@ -10,7 +10,7 @@ public class MenuTests
 
 	static void FillEggs(int level, int eggs)
 	{
-		for (int i = 0; i < 6; i++) GlobalVars.Eggs[level, i] = i < eggs / 3 ? 3 : i == eggs / 3 ? eggs % 3 : 0;
+		for (int i = 0; i < 6; i++) GlobalVars.Eggs[level, 5 - i] = i < eggs / 3 ? 3 : i == eggs / 3 ? eggs % 3 : 0;
 	}
 
 	[Fact]
