@@ -69,7 +69,6 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
 		public float length;
 		public float time;
 		public bool enabled;
@@ -87,7 +86,7 @@ namespace UnityEngine
 		public AnimationState this[string name] => mStates[name];
 
 		public void AddClip(AnimationClip clip, string newName) =>
-			mStates[newName] = new AnimationState { name = newName, length = clip.length };
+			mStates[newName] = new AnimationState { length = clip.length };
 
 		/// <summary>Starts the state, unless it plays already, and stops the others of its layer.</summary>
 		public bool Play(string animation)
@@ -165,12 +164,6 @@ namespace UnityEngine
 
 	public class ParticleEmitter : Component
 	{
-		public int emitted;
-
-		public void Emit()
-		{
-			emitted++;
-			Console.WriteLine("particles from " + name);
-		}
+		public void Emit() => Console.WriteLine("particles from " + name);
 	}
 }

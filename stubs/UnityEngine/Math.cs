@@ -177,6 +177,6 @@ namespace UnityEngine
 	{
 		static System.Random mRandom = new System.Random();
 		/// <summary>min included, max excluded.</summary>
-		public static int Range(int min, int max) => max <= min ? min : mRandom.Next(min, max);
+		public static int Range(int min, int max) => mRandom.Next(min, max);
 	}
 }

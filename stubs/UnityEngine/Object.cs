@@ -28,11 +28,6 @@ namespace UnityEngine
 				g.MarkDestroyed();
 				GameObject.all.RemoveAll(x => x.destroyed);
 			}
-			else if (o is Component c && c.gameObject != null)
-			{
-				c.gameObject.components.Remove(c);
-				c.destroyed = true;
-			}
 		}
 
 		public static void DontDestroyOnLoad(Object o) => ((o as GameObject) ?? ((Component)o).gameObject).keep = true;
