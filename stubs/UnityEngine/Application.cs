@@ -34,8 +34,9 @@ namespace UnityEngine
 				return;
 			}
 			Console.WriteLine("scene " + name);
-			foreach (var g in GameObject.all.ToArray())
-				if (g.transform.parent == null && !g.keep) Object.Destroy(g);
+			foreach (var g in GameObject.all)
+				if (g.transform.parent == null && !g.keep) g.MarkDestroyed();
+			GameObject.all.RemoveAll(g => g.destroyed);
 			loading = true;
 			try { build(); }
 			finally { loading = false; }
