@@ -10,13 +10,13 @@ public class BtnBack : MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			LeaveLevel();
 		}
 	}
 	/// <summary>
-	/// Escape held in Update and a click both end up here, so both leave the same way.
+	/// Escape pressed in Update and a click both end up here, so both leave the same way.
 	/// </summary>
 	public virtual void OnClick()
 	{

@@ -261,7 +261,7 @@ public class InGameGenLab : MonoBehaviour
         // A pending turn: take one step in vNextDir at the next level and go on straight in that
         // new direction.
         if (vDirection != vNextDir){
-            ShowCellAndSideCells(vRow, vCol, vNextDir, vLevel + 1, 1, vDirection);
+            ShowCellAndSideCells(vRow, vCol, vNextDir, vLevel + 1, 1, vNextDir);
             return;
         }
         // Keeps going straight while the turn count is at most 2, and branches into all four

@@ -292,7 +292,9 @@ public class Menu1Dragon : MonoBehaviour
 			lPos.x = -2;
 			vGnomeLeft.transform.position = lPos;
 			Quaternion lTemp = vGnomeLeft.transform.rotation;
-			lTemp.y = 0;
+			Vector3 lRot = lTemp.eulerAngles;
+			lRot.y = 0;
+			lTemp.eulerAngles = lRot;
 			vGnomeLeft.transform.rotation = lTemp;		
 			vGoblinLeft.animation.Stop();
 			isAlreadyPlaying = false;
@@ -380,7 +382,9 @@ public class Menu1Dragon : MonoBehaviour
 			lPos.x = -2;
 			vGnomeLeft.transform.position = lPos;
 			Quaternion lTemp = vGnomeLeft.transform.rotation;
-			lTemp.y = 90;
+			Vector3 lRot = lTemp.eulerAngles;
+			lRot.y = 90;
+			lTemp.eulerAngles = lRot;
 			vGnomeLeft.transform.rotation = lTemp;
 			vGoblinLeft.animation.Stop();
 			isAlreadyPlaying = false;

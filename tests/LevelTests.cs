@@ -131,6 +131,16 @@ public class LevelTests
 		MoveTo(lab, 0, 0);
 		MoveTo(lab, 6, 6);
 		Assert.Equal(lShown, Shown());
+		// A staircase from (6,0) up to (2,4): a turn goes on straight, so the walk stops short of
+		// the stair's far end.
+		var m = GlobalVars.Maze;
+		for (int r = 0; r < 7; r++)
+			for (int c = 0; c < 7; c++) m[r, c] = 15;
+		m[6, 0] = 13;
+		for (int i = 0; i < 4; i++) (m[6 - i, 1 + i], m[5 - i, 1 + i]) = (6, 9);
+		m[2, 4] = 11;
+		MoveTo(lab, 6, 0);
+		Assert.Equal(new HashSet<(int, int)> { (6, 0), (6, 1), (5, 1), (5, 2), (4, 2) }, Shown());
 	}
 
 	[Fact]

@@ -183,6 +183,11 @@ public class MenuTests
 		Assert.Equal(GameStatus.Menu3A1, GlobalVars.CurrentStatus);
 		Play.Do("wait 2.1", "click SubLevel1", "click BtnPause");
 		Assert.Equal(4, Regex.Matches(Play.Out.ToString(), "scene SceneMenu1").Count);
+		// Escape held on past the menu's opening leaves once, not again from the play panel.
+		Play.Do("wait 2.1", "click SubLevel1", "wait 0.1");
+		Play.Do(Enumerable.Repeat("key escape", 90).ToArray());
+		Assert.True(Play.Find("Panel2"));
+		Assert.Equal(5, Regex.Matches(Play.Out.ToString(), "scene SceneMenu1").Count);
 	}
 
 	[Fact]

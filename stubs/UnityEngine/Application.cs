@@ -78,6 +78,7 @@ namespace UnityEngine
 			GUI.drawn = GUI.drawing;
 			GUI.pressed = null;
 			Input.touches.Clear();
+			(Input.held, Input.keys) = (Input.keys, Input.held);
 			Input.keys.Clear();
 			if (mPending != null)
 			{
@@ -110,8 +111,10 @@ namespace UnityEngine
 	{
 		public static List<Touch> touches = new List<Touch>();
 		public static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		/// <summary>The keys of the last frame: a key in both is held, not pressed.</summary>
+		internal static HashSet<KeyCode> held = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
-		public static bool GetKey(KeyCode key) => keys.Contains(key);
+		public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !held.Contains(key);
 		public static bool GetMouseButtonDown(int button) => false;
 		public static bool GetMouseButtonUp(int button) => false;
 		public static int touchCount => touches.Count;
