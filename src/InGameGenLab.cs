@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -746,12 +745,12 @@ public class InGameGenLab : MonoBehaviour
         combineChildren.Combine();
         int x;
         int z;
-        if (!RuntimeServices.EqualityOperator(StatObj, null) && ((Array)StatObj).Length > 0){
+        if (StatObj != null && StatObj.Length > 0){
             i = 0;
             // Places one fewer decoration than NbrOfStaticObj. The Range upper bounds are
             // exclusive, so the last row and column never get one.
             while (i < GlobalVars.NbrOfStaticObj - 1){
-                j = UnityEngine.Random.Range(0, ((Array)StatObj).Length);
+                j = UnityEngine.Random.Range(0, StatObj.Length);
                 x = UnityEngine.Random.Range(0, ROWS - 1);
                 z = UnityEngine.Random.Range(0, COLS - 1);
                 mStaticObj[i] = (GameObject) UnityEngine.Object.Instantiate(StatObj[j], new Vector3(GetWorldCoord((float) z, "x"), StatObj[j].transform.position.y, GetWorldCoord((float) x, "y")), Quaternion.identity);
@@ -762,7 +761,7 @@ public class InGameGenLab : MonoBehaviour
                 i++;
             }
             i = 0;
-            while (i < ((Array)StatObj).Length){
+            while (i < StatObj.Length){
                 StatObj[i].SetActiveRecursively(false);
                 // The template objects in the scene are destroyed after being copied, so StatObj
                 // cannot be used again in a later StartNew.
@@ -910,7 +909,7 @@ public class InGameGenLab : MonoBehaviour
         while (row < ROWS * COLS){
             col = 0;
             while (col < 2){
-                Stack[row, col] = UnityScript.Lang.UnityBuiltins.parseInt("0");
+                Stack[row, col] = 0;
                 col++;
             }
             row++;
