@@ -1,6 +1,9 @@
 using System;
 using UnityEngine;
 
+/// <summary>
+/// Holds the shared state for all scenes; Awake keeps this object alive across scene loads.
+/// </summary>
 [Serializable]
 public class GlobalVars : MonoBehaviour
 {
@@ -52,9 +55,6 @@ public class GlobalVars : MonoBehaviour
 	public static float TimeBetweenSolutions = 90f;
 	[NonSerialized]
 	public static bool JustLaunched = true;
-	/// <summary>
-	/// Holds the shared state for all scenes; Awake keeps this object alive across scene loads.
-	/// </summary>
 	[NonSerialized]
 	public static float MaxSize = 7;
 	[NonSerialized]
@@ -171,10 +171,7 @@ public class GlobalVars : MonoBehaviour
 	/// </summary>
 	public virtual void InitEggs()
 	{
-		Eggs = (int[,])Array.CreateInstance(typeof(int), new int[]{
-			MaxNbrOfLevel,
-			MaxNbrfSubLevel
-		});
+		Eggs = new int[MaxNbrOfLevel, MaxNbrfSubLevel];
 		int i = 0;
 		while (i < MaxNbrOfLevel)
 		{
@@ -231,10 +228,10 @@ public class GlobalVars : MonoBehaviour
 		Params = EasySave.loadFloatArray(_ParamsFileName);
 		SoundLevel = Params[0];
 		MusicLevel = Params[1];
-		IsTabRevert = Params[2] == 1 ? true : false;
+		IsTabRevert = Params[2] == 1;
 		if (Params.Length >= 4)
 		{
-			IsRateMeNoThanks = Params[3] == 1 ? true : false;
+			IsRateMeNoThanks = Params[3] == 1;
 		}
 		else
 		{
@@ -242,7 +239,7 @@ public class GlobalVars : MonoBehaviour
 		}
 		if (Params.Length >= 5)
 		{
-			IsRateMeLove = Params[4] == 1 ? true : false;
+			IsRateMeLove = Params[4] == 1;
 		}
 		else
 		{
@@ -250,7 +247,7 @@ public class GlobalVars : MonoBehaviour
 		}
 		if (Params.Length >= 6)
 		{
-			IsRateMeFeedback = Params[5] == 1 ? true : false;
+			IsRateMeFeedback = Params[5] == 1;
 		}
 		else
 		{
