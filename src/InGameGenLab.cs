@@ -142,18 +142,18 @@ public class InGameGenLab : MonoBehaviour
         if (GlobalVars.CurrentStatus == GameStatus.Playing){
             if (GlobalVars.IsSolutionPlaying){
                 SolutionTimer += Time.deltaTime;
-                // Same as SolutionTimer >= SolutionDuration. Both timers restart so the wait for
-                // the next hint begins once the route is hidden.
-                if (!(SolutionTimer < GlobalVars.SolutionDuration)){
+                // Both timers restart so the wait for the next hint begins once the route is
+                // hidden.
+                if (SolutionTimer >= GlobalVars.SolutionDuration){
                     ClearSol();
                     GlobalVars.IsSolutionPlaying = false;
-                    SolutionTimer = (float) 0;
-                    Timer_BetweenSolutions = (float) 0;
+                    SolutionTimer = 0;
+                    Timer_BetweenSolutions = 0;
                 }
             }
             else{
                 Timer_BetweenSolutions += Time.deltaTime;
-                if (!(Timer_BetweenSolutions < GlobalVars.TimeBetweenSolutions) && !BtnSol.active){
+                if (Timer_BetweenSolutions >= GlobalVars.TimeBetweenSolutions && !BtnSol.active){
                     BtnSol.SetActiveRecursively(true);
                     GlobalVars.CanUseSol = true;
                 }
@@ -191,27 +191,19 @@ public class InGameGenLab : MonoBehaviour
         CurrentRow = RowMaze;
         CurrentCol = ColMaze;
         CellCounter = 0;
-        int num2=(int) default(int);
-        int num3=(int) default(int);
-        var worldCoord = GetWorldCoord((float)ColMaze, "x");
         var position = MapMe.transform.position;
-        position.x = worldCoord;
+        position.x = GetWorldCoord(ColMaze, "x");
+        position.z = GetWorldCoord(RowMaze, "y");
         MapMe.transform.position = position;
-        worldCoord = GetWorldCoord((float)RowMaze, "y");
-        position = MapMe.transform.position;
-        position.z = worldCoord;
-        MapMe.transform.position = position;
-        num2=default(int);
-        num3=default(int);
         // Open view shows a plain block of rows -1..+2 and columns -2..+1 around the player,
         // clamped to the grid, without looking at walls.
         if (IsOpenView){
             index = -1;
             while (index <= 2){
                 for (var i = -2; i <= 1; i++){
-                    num2 = Mathf.Clamp(CurrentRow + index, 0, ROWS-1);
-                    num3 = Mathf.Clamp(CurrentCol + i, 0, COLS-1);
-                    ShowCell(num2, num3, 1, N, 1, N);
+                    var row = Mathf.Clamp(CurrentRow + index, 0, ROWS-1);
+                    var col = Mathf.Clamp(CurrentCol + i, 0, COLS-1);
+                    ShowCell(row, col, 1, N, 1, N);
                 }
                 index++;
             }
@@ -283,17 +275,16 @@ public class InGameGenLab : MonoBehaviour
     public virtual void ShowCellAndSideCells(int vRow, int vCol, int vDirection, int vLevel, int vDepth, int vNextDir)
     {
         if ((Maze[vRow, vCol] & vDirection) == 0){
-            var num = vDirection;
-            if (num == N){
+            if (vDirection == N){
                 vRow--;
             }
-            else if (num == E){
+            else if (vDirection == E){
                 vCol++;
             }
-            else if (num == S){
+            else if (vDirection == S){
                 vRow++;
             }
-            else if (num == W){
+            else if (vDirection == W){
                 vCol--;
             }
             ShowCell(vRow, vCol, vLevel, vDirection, vDepth, vNextDir);
@@ -302,36 +293,35 @@ public class InGameGenLab : MonoBehaviour
 
     public virtual void Solve()
     {
-        var num=(int) default(int);
-        var num2=(int) default(int);
+        int i;
+        int j;
         // SolPath holds the route as (row, col) pairs, with -1 for unused rows. StackCells holds,
         // per step, which of N,E,S,W (index 0..3) is already tried or is the way back.
-        SolPath = (int [,])Array.CreateInstance(typeof(int), new int[2] {ROWS * COLS, 2});
-        StackCells = (int [,])Array.CreateInstance(typeof(int), new int[2] {ROWS * COLS, 4});
-        num = 0;
-        while (num < ROWS * COLS){
-            num2 = 0;
-            while (num2 < 2){
-                SolPath[num, num2] = -1;
-                num2++;
+        SolPath = new int[ROWS * COLS, 2];
+        StackCells = new int[ROWS * COLS, 4];
+        i = 0;
+        while (i < ROWS * COLS){
+            j = 0;
+            while (j < 2){
+                SolPath[i, j] = -1;
+                j++;
             }
-            num++;
+            i++;
         }
-        num = 0;
-        while (num < ROWS * COLS){
-            num2 = 0;
-            while (num2 < 4){
-                StackCells[num, num2] = 0;
-                num2++;
+        i = 0;
+        while (i < ROWS * COLS){
+            j = 0;
+            while (j < 4){
+                StackCells[i, j] = 0;
+                j++;
             }
-            num++;
+            i++;
         }
         // The search starts at the player's cell and looks for the cell (MaxSize-1, MaxSize-1).
         SolPath[0, 0] = GetMazeCoord(oFirstPerson.transform.position.x, oFirstPerson.transform.position.z, "y");
         SolPath[0, 1] = GetMazeCoord(oFirstPerson.transform.position.x, oFirstPerson.transform.position.z, "x");
         Goal = 0;
-        num = 0;
-        SolveRecursion(num);
+        SolveRecursion(0);
         // The previous route is removed first, so the new one does not mix with old markers.
         ClearSol();
         DrawSolution();
@@ -343,22 +333,22 @@ public class InGameGenLab : MonoBehaviour
     /// </summary>
     public virtual void ClearSol()
     {
-        var num=(int) default(int);
-        var num2=(int) default(int);
-        num = 0;
-        while (num < ROWS * COLS){
-            UnityEngine.Object.Destroy(mAllMapSol[num]);
-            UnityEngine.Object.Destroy(mAllCubeSol[num]);
-            num++;
+        int i;
+        int j;
+        i = 0;
+        while (i < ROWS * COLS){
+            UnityEngine.Object.Destroy(mAllMapSol[i]);
+            UnityEngine.Object.Destroy(mAllCubeSol[i]);
+            i++;
         }
-        num = 0;
-        while (num < ROWS){
-            num2 = 0;
-            while (num2 < COLS){
-                mAllCubeSolGrid[num, num2] = 0;
-                num2++;
+        i = 0;
+        while (i < ROWS){
+            j = 0;
+            while (j < COLS){
+                mAllCubeSolGrid[i, j] = 0;
+                j++;
             }
-            num++;
+            i++;
         }
     }
 
@@ -368,23 +358,22 @@ public class InGameGenLab : MonoBehaviour
     /// </summary>
     public virtual void DrawSolution()
     {
-        var num=(int) default(int);
-        num = 1;
-        while (num < ROWS * COLS - 1)
+        var i = 1;
+        while (i < ROWS * COLS - 1)
         {
-            if (SolPath[num, 0] == GlobalVars.MaxSize - 1 && SolPath[num, 1] == GlobalVars.MaxSize - 1){
+            if (SolPath[i, 0] == GlobalVars.MaxSize - 1 && SolPath[i, 1] == GlobalVars.MaxSize - 1){
                 return;
             }
-            if (SolPath[num, 0] != -1){
-                mAllCubeSolGrid[SolPath[num, 0], SolPath[num, 1]] = num;
-                mAllMapSol[num] = (GameObject) UnityEngine.Object.Instantiate(MapSol, new Vector3(GetWorldCoord((float) SolPath[num, 1], "x"), 11.3f, GetWorldCoord((float) SolPath[num, 0], "y")), Quaternion.identity);
-                mAllCubeSol[num] = (GameObject) UnityEngine.Object.Instantiate(CubeSol, new Vector3(GetWorldCoord((float) SolPath[num, 1], "x"), 0.2f, GetWorldCoord((float) SolPath[num, 0], "y")), Quaternion.identity);
+            if (SolPath[i, 0] != -1){
+                mAllCubeSolGrid[SolPath[i, 0], SolPath[i, 1]] = i;
+                mAllMapSol[i] = (GameObject) UnityEngine.Object.Instantiate(MapSol, new Vector3(GetWorldCoord(SolPath[i, 1], "x"), 11.3f, GetWorldCoord(SolPath[i, 0], "y")), Quaternion.identity);
+                mAllCubeSol[i] = (GameObject) UnityEngine.Object.Instantiate(CubeSol, new Vector3(GetWorldCoord(SolPath[i, 1], "x"), 0.2f, GetWorldCoord(SolPath[i, 0], "y")), Quaternion.identity);
                 // The ground marker is a child of the cell's wall piece and starts hidden;
                 // ShowCell turns it on when the cell comes into view.
-                mAllCubeSol[num].transform.parent = mAllCubes[SolPath[num, 0], SolPath[num, 1]].transform;
-                mAllCubeSol[num].SetActiveRecursively(false);
+                mAllCubeSol[i].transform.parent = mAllCubes[SolPath[i, 0], SolPath[i, 1]].transform;
+                mAllCubeSol[i].SetActiveRecursively(false);
             }
-            num++;
+            i++;
         }
     }
 
@@ -490,11 +479,11 @@ public class InGameGenLab : MonoBehaviour
     {
         ClearMaze();
         ClearSol();
-        mAllCubes = (GameObject [,])Array.CreateInstance(typeof(GameObject), new int[2] {(int)GlobalVars.MaxSize, (int)GlobalVars.MaxSize});
-        mAllMaps = (GameObject [,])Array.CreateInstance(typeof(GameObject), new int[2] {(int)GlobalVars.MaxSize, (int)GlobalVars.MaxSize});
+        mAllCubes = new GameObject[(int)GlobalVars.MaxSize, (int)GlobalVars.MaxSize];
+        mAllMaps = new GameObject[(int)GlobalVars.MaxSize, (int)GlobalVars.MaxSize];
         mAllMapSol = new GameObject[(int)(GlobalVars.MaxSize * GlobalVars.MaxSize)];
         mAllCubeSol = new GameObject[(int)(GlobalVars.MaxSize * GlobalVars.MaxSize)];
-        mAllCubeSolGrid = (int [,])Array.CreateInstance(typeof(int), new int[2] {(int)GlobalVars.MaxSize, (int)GlobalVars.MaxSize});
+        mAllCubeSolGrid = new int[(int)GlobalVars.MaxSize, (int)GlobalVars.MaxSize];
         SetTopCamera();
         SetPlaneSize();
         // Number of decorations as a percentage of the cells, for example size 10 at 100% gives
@@ -505,40 +494,24 @@ public class InGameGenLab : MonoBehaviour
         DrawMaze();
         int i;
         int j;
-        float worldCoord = GetWorldCoord(GlobalVars.MaxSize - 1, "x");
         Vector3 position = MapFlag.transform.position;
-        position.x = worldCoord;
+        position.x = GetWorldCoord(GlobalVars.MaxSize - 1, "x");
+        position.z = GetWorldCoord(GlobalVars.MaxSize - 1, "y");
         MapFlag.transform.position = position;
-        worldCoord = GetWorldCoord(GlobalVars.MaxSize - 1, "y");
-        position = MapFlag.transform.position;
-        position.z = worldCoord;
-        MapFlag.transform.position = position;
-        worldCoord = GetWorldCoord((float) 0, "x");
         position = MapMe.transform.position;
-        position.x = worldCoord;
+        position.x = GetWorldCoord(0, "x");
+        position.z = GetWorldCoord(0, "y");
         MapMe.transform.position = position;
-        worldCoord = GetWorldCoord((float) 0, "y");
-        position = MapMe.transform.position;
-        position.z = worldCoord;
-        MapMe.transform.position = position;
-        worldCoord = GetWorldCoord((float) 0, "x");
         position = oFirstPerson.transform.position;
-        position.x = worldCoord;
+        position.x = GetWorldCoord(0, "x");
+        position.z = GetWorldCoord(0, "y");
         oFirstPerson.transform.position = position;
-        worldCoord = GetWorldCoord((float) 0, "y");
-        position = oFirstPerson.transform.position;
-        position.z = worldCoord;
-        oFirstPerson.transform.position = position;
-        worldCoord = GetWorldCoord(GlobalVars.MaxSize - 1, "x");
         position = oExit.transform.position;
-        position.x = worldCoord;
-        oExit.transform.position = position;
-        worldCoord = GetWorldCoord(GlobalVars.MaxSize - 1, "y");
-        position = oExit.transform.position;
-        position.z = worldCoord;
+        position.x = GetWorldCoord(GlobalVars.MaxSize - 1, "x");
+        position.z = GetWorldCoord(GlobalVars.MaxSize - 1, "y");
         oExit.transform.position = position;
         // Every slot starts as -1 so that the first Refresh finds an empty list.
-        VisibleCell = (int [,])Array.CreateInstance(typeof(int), new int[2] {(int)(GlobalVars.MaxSize * GlobalVars.MaxSize), 2});
+        VisibleCell = new int[(int)(GlobalVars.MaxSize * GlobalVars.MaxSize), 2];
         for (i = 0; i < GlobalVars.MaxSize * GlobalVars.MaxSize; i++){
             for (j = 0; j < 2; j++){
                 VisibleCell[i, j] = -1;
@@ -551,22 +524,22 @@ public class InGameGenLab : MonoBehaviour
         float size = GlobalVars.MaxSize;
         // Map zoom is set for each maze size. Any other size keeps the camera's current zoom.
         if (size == 5){
-            topCamera.orthographicSize = (float) 34;
+            topCamera.orthographicSize = 34;
         }
         else if (size == 7){
-            topCamera.orthographicSize = (float) 50;
+            topCamera.orthographicSize = 50;
         }
         else if (size == 10){
-            topCamera.orthographicSize = (float) 65;
+            topCamera.orthographicSize = 65;
         }
         else if (size == 14){
-            topCamera.orthographicSize = (float) 71;
+            topCamera.orthographicSize = 71;
         }
         else if (size == 20){
-            topCamera.orthographicSize = (float) 101;
+            topCamera.orthographicSize = 101;
         }
         else if (size == 30){
-            topCamera.orthographicSize = (float) 151;
+            topCamera.orthographicSize = 151;
         }
     }
 
@@ -586,35 +559,22 @@ public class InGameGenLab : MonoBehaviour
 
     public virtual void SetPlaneSize()
     {
-        Vector3 vector;
-        Vector3 vector2;
-        float f = GlobalVars.MaxSize;
-        var vector3 = mPlane.transform.localScale;
-        vector3.x = f;
-        mPlane.transform.localScale = vector3;
-        f = GlobalVars.MaxSize;
-        vector3 = mPlane.transform.localScale;
-        vector3.z = f;
-        mPlane.transform.localScale = vector3;
+        var scale = mPlane.transform.localScale;
+        scale.x = GlobalVars.MaxSize;
+        scale.z = GlobalVars.MaxSize;
+        mPlane.transform.localScale = scale;
         // Gets the world size of one screen pixel at depth 16, then scales the map background to
         // fill the screen.
-        vector = topCamera.ScreenToWorldPoint(new Vector3((float) default(int), (float) default(int), (float) 16));
-        vector2 = topCamera.ScreenToWorldPoint(new Vector3((float) 1, (float) 1, (float) 16));
-        var num2=(int) default(int);
-        vector3 = mMapBackground.transform.position;
-        vector3.z = num2;
-        mMapBackground.transform.position = vector3;
-        vector3 = mMapBackground.transform.position;
-        vector3.x = num2;
-        mMapBackground.transform.position = vector3;
-        f =  (vector2.x - vector.x) * Screen.width / 10;
-        vector3 = mMapBackground.transform.localScale;
-        vector3.x = f;
-        mMapBackground.transform.localScale = vector3;
-        f =  (vector2.z - vector.z) * Screen.height / 10;
-        vector3 = mMapBackground.transform.localScale;
-        vector3.z = f;
-        mMapBackground.transform.localScale = vector3;
+        var pixelStart = topCamera.ScreenToWorldPoint(new Vector3(0, 0, 16));
+        var pixelEnd = topCamera.ScreenToWorldPoint(new Vector3(1, 1, 16));
+        var position = mMapBackground.transform.position;
+        position.z = 0;
+        position.x = 0;
+        mMapBackground.transform.position = position;
+        scale = mMapBackground.transform.localScale;
+        scale.x = (pixelEnd.x - pixelStart.x) * Screen.width / 10;
+        scale.z = (pixelEnd.z - pixelStart.z) * Screen.height / 10;
+        mMapBackground.transform.localScale = scale;
     }
 
     public virtual float GetWorldCoord(float x, string vType)
@@ -633,8 +593,8 @@ public class InGameGenLab : MonoBehaviour
 
     public virtual void DrawMaze()
     {
-        var i = (int) default(int);
-        var j = (int) default(int);
+        int i;
+        int j;
         i = 0;
         while (i < ROWS){
             j = 0;
@@ -642,88 +602,88 @@ public class InGameGenLab : MonoBehaviour
             {
                 // Each of the 16 wall masks, except 15, picks one of five pieces and a turn around
                 // Y by 0/90/180/270. A closed cell (15) gets no piece and is left null.
-                var level = Maze[i, j];
-                var cubePos = new Vector3(GetWorldCoord((float) j, "x"), CubeZPos, GetWorldCoord((float) i, "y"));
-                var mapPos = new Vector3(GetWorldCoord((float) j, "x"), (float) 11, GetWorldCoord((float) i, "y"));
-                if (level == 0){
+                var walls = Maze[i, j];
+                var cubePos = new Vector3(GetWorldCoord(j, "x"), CubeZPos, GetWorldCoord(i, "y"));
+                var mapPos = new Vector3(GetWorldCoord(j, "x"), 11, GetWorldCoord(i, "y"));
+                if (walls == 0){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeNone, cubePos, Quaternion.identity);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapNone, mapPos, Quaternion.identity);
                 }
-                else if (level == N){
+                else if (walls == N){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeN, cubePos, Quaternion.identity);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapN, mapPos, Quaternion.identity);
                 }
-                else if (level == E){
+                else if (walls == E){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeN, cubePos, Quaternion.identity);
-                    mAllCubes[i, j].transform.Rotate((float) 0, (float) 90, (float) 0);
+                    mAllCubes[i, j].transform.Rotate(0, 90, 0);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapN, mapPos, Quaternion.identity);
-                    mAllMaps[i, j].transform.Rotate((float) 0, (float) 90, (float) 0);
+                    mAllMaps[i, j].transform.Rotate(0, 90, 0);
                 }
-                else if (level == W){
+                else if (walls == W){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeN, cubePos, Quaternion.identity);
-                    mAllCubes[i, j].transform.Rotate((float) 0, (float) 270, (float) 0);
+                    mAllCubes[i, j].transform.Rotate(0, 270, 0);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapN, mapPos, Quaternion.identity);
-                    mAllMaps[i, j].transform.Rotate((float) 0, (float) 270, (float) 0);
+                    mAllMaps[i, j].transform.Rotate(0, 270, 0);
                 }
-                else if (level == S){
+                else if (walls == S){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeN, cubePos, Quaternion.identity);
-                    mAllCubes[i, j].transform.Rotate((float) 0, (float) 180, (float) 0);
+                    mAllCubes[i, j].transform.Rotate(0, 180, 0);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapN, mapPos, Quaternion.identity);
-                    mAllMaps[i, j].transform.Rotate((float) 0, (float) 180, (float) 0);
+                    mAllMaps[i, j].transform.Rotate(0, 180, 0);
                 }
-                else if (level == N + E){
+                else if (walls == N + E){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeNW, cubePos, Quaternion.identity);
-                    mAllCubes[i, j].transform.Rotate((float) 0, (float) 90, (float) 0);
+                    mAllCubes[i, j].transform.Rotate(0, 90, 0);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapNW, mapPos, Quaternion.identity);
-                    mAllMaps[i, j].transform.Rotate((float) 0, (float) 90, (float) 0);
+                    mAllMaps[i, j].transform.Rotate(0, 90, 0);
                 }
-                else if (level == N + W){
+                else if (walls == N + W){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeNW, cubePos, Quaternion.identity);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapNW, mapPos, Quaternion.identity);
                 }
-                else if (level == N + S){
+                else if (walls == N + S){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeNS, cubePos, Quaternion.identity);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapNS, mapPos, Quaternion.identity);
                 }
-                else if (level == E + W){
+                else if (walls == E + W){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeNS, cubePos, Quaternion.identity);
-                    mAllCubes[i, j].transform.Rotate((float) 0, (float) 90, (float) 0);
+                    mAllCubes[i, j].transform.Rotate(0, 90, 0);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapNS, mapPos, Quaternion.identity);
-                    mAllMaps[i, j].transform.Rotate((float) 0, (float) 90, (float) 0);
+                    mAllMaps[i, j].transform.Rotate(0, 90, 0);
                 }
-                else if (level == E + S){
+                else if (walls == E + S){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeNW, cubePos, Quaternion.identity);
-                    mAllCubes[i, j].transform.Rotate((float) 0, (float) 180, (float) 0);
+                    mAllCubes[i, j].transform.Rotate(0, 180, 0);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapNW, mapPos, Quaternion.identity);
-                    mAllMaps[i, j].transform.Rotate((float) 0, (float) 180, (float) 0);
+                    mAllMaps[i, j].transform.Rotate(0, 180, 0);
                 }
-                else if (level == W + S){
+                else if (walls == W + S){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeNW, cubePos, Quaternion.identity);
-                    mAllCubes[i, j].transform.Rotate((float) 0, (float) 270, (float) 0);
+                    mAllCubes[i, j].transform.Rotate(0, 270, 0);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapNW, mapPos, Quaternion.identity);
-                    mAllMaps[i, j].transform.Rotate((float) 0, (float) 270, (float) 0);
+                    mAllMaps[i, j].transform.Rotate(0, 270, 0);
                 }
-                else if (level == N + E + W){
+                else if (walls == N + E + W){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeSNE, cubePos, Quaternion.identity);
-                    mAllCubes[i, j].transform.Rotate((float) 0, (float) 270, (float) 0);
+                    mAllCubes[i, j].transform.Rotate(0, 270, 0);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapSNE, mapPos, Quaternion.identity);
-                    mAllMaps[i, j].transform.Rotate((float) 0, (float) 270, (float) 0);
+                    mAllMaps[i, j].transform.Rotate(0, 270, 0);
                 }
-                else if (level == N + E + S){
+                else if (walls == N + E + S){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeSNE, cubePos, Quaternion.identity);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapSNE, mapPos, Quaternion.identity);
                 }
-                else if (level == N + S + W){
+                else if (walls == N + S + W){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeSNE, cubePos, Quaternion.identity);
-                    mAllCubes[i, j].transform.Rotate((float) 0, (float) 180, (float) 0);
+                    mAllCubes[i, j].transform.Rotate(0, 180, 0);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapSNE, mapPos, Quaternion.identity);
-                    mAllMaps[i, j].transform.Rotate((float) 0, (float) 180, (float) 0);
+                    mAllMaps[i, j].transform.Rotate(0, 180, 0);
                 }
-                else if (level == S + E + W){
+                else if (walls == S + E + W){
                     mAllCubes[i, j] = (GameObject) UnityEngine.Object.Instantiate(oCubeSNE, cubePos, Quaternion.identity);
-                    mAllCubes[i, j].transform.Rotate((float) 0, (float) 90, (float) 0);
+                    mAllCubes[i, j].transform.Rotate(0, 90, 0);
                     mAllMaps[i, j] = (GameObject) UnityEngine.Object.Instantiate(oMapSNE, mapPos, Quaternion.identity);
-                    mAllMaps[i, j].transform.Rotate((float) 0, (float) 90, (float) 0);
+                    mAllMaps[i, j].transform.Rotate(0, 90, 0);
                 }
                 // All wall pieces start hidden; only Refresh shows them.
                 mAllCubes[i, j].SetActiveRecursively(false);
@@ -739,25 +699,25 @@ public class InGameGenLab : MonoBehaviour
             }
             i++;
         }
-        var combineChildren=(CombineChildren)(object)oZZMap1.GetComponent("CombineChildren");
+        var combineChildren=(CombineChildren)oZZMap1.GetComponent("CombineChildren");
         combineChildren.Combine();
-        combineChildren=(CombineChildren)(object)oZZMap2.GetComponent("CombineChildren");
+        combineChildren=(CombineChildren)oZZMap2.GetComponent("CombineChildren");
         combineChildren.Combine();
-        int x;
-        int z;
+        int row;
+        int col;
         if (StatObj != null && StatObj.Length > 0){
             i = 0;
             // Places one fewer decoration than NbrOfStaticObj. The Range upper bounds are
             // exclusive, so the last row and column never get one.
             while (i < GlobalVars.NbrOfStaticObj - 1){
                 j = UnityEngine.Random.Range(0, StatObj.Length);
-                x = UnityEngine.Random.Range(0, ROWS - 1);
-                z = UnityEngine.Random.Range(0, COLS - 1);
-                mStaticObj[i] = (GameObject) UnityEngine.Object.Instantiate(StatObj[j], new Vector3(GetWorldCoord((float) z, "x"), StatObj[j].transform.position.y, GetWorldCoord((float) x, "y")), Quaternion.identity);
-                mStaticObj[i].transform.parent = mAllCubes[x, z].transform;
+                row = UnityEngine.Random.Range(0, ROWS - 1);
+                col = UnityEngine.Random.Range(0, COLS - 1);
+                mStaticObj[i] = (GameObject) UnityEngine.Object.Instantiate(StatObj[j], new Vector3(GetWorldCoord(col, "x"), StatObj[j].transform.position.y, GetWorldCoord(row, "y")), Quaternion.identity);
+                mStaticObj[i].transform.parent = mAllCubes[row, col].transform;
                 // The cell is hidden again because the new child has to stay hidden until the cell
                 // comes into view.
-                mAllCubes[x, z].SetActiveRecursively(false);
+                mAllCubes[row, col].SetActiveRecursively(false);
                 i++;
             }
             i = 0;
@@ -769,63 +729,63 @@ public class InGameGenLab : MonoBehaviour
                 i++;
             }
         }
-        bool flag = false;
+        bool isFreeCell = false;
         // Rerolls until the egg is in neither the start nor the exit cell. Later eggs also avoid
         // the cells of earlier eggs, so the three eggs are in different cells.
         while (true){
             mEggsX[0] = UnityEngine.Random.Range(0, COLS);
             mEggsY[0] = UnityEngine.Random.Range(0, ROWS);
-            flag = true;
+            isFreeCell = true;
             if (mEggsX[0] == 0 && mEggsY[0] == 0){
-                flag = false;
+                isFreeCell = false;
             }
             if (mEggsX[0] == COLS - 1 && mEggsY[0] == ROWS - 1){
-                flag = false;
+                isFreeCell = false;
             }
-            if (flag){
+            if (isFreeCell){
                 break;
             }
         }
         while (true){
             mEggsX[1] = UnityEngine.Random.Range(0, COLS);
             mEggsY[1] = UnityEngine.Random.Range(0, ROWS);
-            flag = true;
+            isFreeCell = true;
             if (mEggsX[1] == 0 && mEggsY[1] == 0){
-                flag = false;
+                isFreeCell = false;
             }
             if (mEggsX[1] == COLS - 1 && mEggsY[1] == ROWS - 1){
-                flag = false;
+                isFreeCell = false;
             }
             if (mEggsX[1] == mEggsX[0] && mEggsY[1] == mEggsY[0]){
-                flag = false;
+                isFreeCell = false;
             }
-            if (flag){
+            if (isFreeCell){
                 break;
             }
         }
         while (true){
             mEggsX[2] = UnityEngine.Random.Range(0, COLS);
             mEggsY[2] = UnityEngine.Random.Range(0, ROWS);
-            flag = true;
+            isFreeCell = true;
             if (mEggsX[2] == 0 && mEggsY[2] == 0){
-                flag = false;
+                isFreeCell = false;
             }
             if (mEggsX[2] == COLS - 1 && mEggsY[2] == ROWS - 1){
-                flag = false;
+                isFreeCell = false;
             }
             if (mEggsX[2] == mEggsX[0] && mEggsY[2] == mEggsY[0]){
-                flag = false;
+                isFreeCell = false;
             }
             if (mEggsX[2] == mEggsX[1] && mEggsY[2] == mEggsY[1]){
-                flag = false;
+                isFreeCell = false;
             }
-            if (flag){
+            if (isFreeCell){
                 break;
             }
         }
-        Eggs[0].transform.position = new Vector3(GetWorldCoord((float) mEggsX[0], "x"), CubeZPos, GetWorldCoord((float) mEggsY[0], "y"));
-        Eggs[1].transform.position = new Vector3(GetWorldCoord((float) mEggsX[1], "x"), CubeZPos, GetWorldCoord((float) mEggsY[1], "y"));
-        Eggs[2].transform.position = new Vector3(GetWorldCoord((float) mEggsX[2], "x"), CubeZPos, GetWorldCoord((float) mEggsY[2], "y"));
+        Eggs[0].transform.position = new Vector3(GetWorldCoord(mEggsX[0], "x"), CubeZPos, GetWorldCoord(mEggsY[0], "y"));
+        Eggs[1].transform.position = new Vector3(GetWorldCoord(mEggsX[1], "x"), CubeZPos, GetWorldCoord(mEggsY[1], "y"));
+        Eggs[2].transform.position = new Vector3(GetWorldCoord(mEggsX[2], "x"), CubeZPos, GetWorldCoord(mEggsY[2], "y"));
     }
 
     /// <summary>
@@ -893,7 +853,7 @@ public class InGameGenLab : MonoBehaviour
     {
         int row;
         int col;
-        Maze = (int [,])Array.CreateInstance(typeof(int), new int[2] {ROWS, COLS});
+        Maze = new int[ROWS, COLS];
         row = 0;
         while (row < ROWS){
             col = 0;
@@ -904,7 +864,7 @@ public class InGameGenLab : MonoBehaviour
             }
             row++;
         }
-        Stack = (int [,])Array.CreateInstance(typeof(int), new int[2] {ROWS * COLS, 2});
+        Stack = new int[ROWS * COLS, 2];
         row = 0;
         while (row < ROWS * COLS){
             col = 0;
@@ -924,8 +884,6 @@ public class InGameGenLab : MonoBehaviour
     public virtual void generate_maze(){
         int row;
         int col;
-        row = default(int);
-        col = default(int);
         int[] curr = null;
         row = randint(0, ROWS - 1);
         col = randint(0, COLS - 1);
@@ -940,7 +898,7 @@ public class InGameGenLab : MonoBehaviour
         int [] nCol = new int[4];
         while (visited < totalCells){
             var count = 0;
-            var k = (int) 0;
+            var k = 0;
             while (k < 4){
                 row = curr[0] + dRow[k];
                 col = curr[1] + dCol[k];
@@ -1014,7 +972,7 @@ public class InGameGenLab : MonoBehaviour
         // Finds the scene objects by name; the templates are then hidden so only the copies
         // appear.
         oFirstPerson = GameObject.Find("First Person");
-        oTabToMove = (TapToMove)(object) oFirstPerson.GetComponent("TapToMove");
+        oTabToMove = (TapToMove) oFirstPerson.GetComponent("TapToMove");
         oTabToMove.kInverse = GlobalVars.IsTabRevert;
         oCubeNS = GameObject.Find("CubeNS");
         oCubeNW = GameObject.Find("CubeNW");
@@ -1045,7 +1003,7 @@ public class InGameGenLab : MonoBehaviour
         MapSol.SetActiveRecursively(false);
         CubeSol.SetActiveRecursively(false);
         BtnSol.SetActiveRecursively(false);
-        GlobalVars.ActiveView = (int) 0;
+        GlobalVars.ActiveView = (int)ViewMaze.OuterView;
         GlobalVars.CurrentStatus = GameStatus.Playing;
         StartNew((int)GlobalVars.MaxSize);
     }
